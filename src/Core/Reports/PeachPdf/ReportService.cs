@@ -35,7 +35,7 @@ public class ReportService : IReportService {
       IReportConfig reportDefinition,
       object model, Stream outStream, bool preview)
   {
-    PdfGenerateConfig cfg = reportDefinition.GetPdfSettings();
+    PdfGenerateConfig cfg = GetPdfSettings(reportDefinition);
     PdfGenerator gen = new();
     PeachPdfDocument pdf;
 
@@ -93,6 +93,19 @@ public class ReportService : IReportService {
   #endregion
 
   #region helpers
+  private static PdfGenerateConfig GetPdfSettings(IReportConfig reportDefinition) {
+    PdfGenerateConfig cfg = new();
+    foreach ((string name, object val) in new Dictionary<string, object> {
+      ["ManualPageWidth"] = DefaultTicketWidthMm, ["ManualPageHeight"] = DefaultTicketHeightMm,
+      ["MarginTop"] = DefaultMarginMm, ["MarginBottom"] = DefaultMarginMm,
+      ["MarginLeft"] = DefaultMarginMm, ["MarginRight"] = DefaultMarginMm,
+    }.Concat(reportDefinition.PdfSettings)) {
+      PropertyInfo mi = typeof(PdfGenerateConfig).GetProperty(name)!;
+      mi.SetValue(cfg, ConvertPdfSetting(mi, val));
+    }
+    return cfg;
+  }
+
   private static object ConvertPdfSetting(MemberInfo mi, object val) {
     // Settings read from JSON arrive as JsonElement and must be unwrapped before conversion.
     if (val is JsonElement element)

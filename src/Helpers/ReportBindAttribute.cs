@@ -1,0 +1,5 @@
+namespace Elvavex.Helpers;
+
+public class ReportBindAttribute(string modelProperty) : Attribute {
+  public string ModelProperty { get; } = modelProperty;
+}

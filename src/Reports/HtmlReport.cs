@@ -1,0 +1,7 @@
+using Elvavex.Web.Services;
+
+namespace Elvavex.Reports;
+
+public class HtmlReport : IHtmlContent {
+  public string Content { get; set; } = "";
+}

@@ -1,0 +1,3 @@
+namespace Elvavex.Web.Models;
+
+public enum PdfReportType { Default }

@@ -1,0 +1,5 @@
+namespace Elvavex.Web.Services;
+
+public interface IHtmlContent {
+  string Content { get; set; }
+}

@@ -1,0 +1,4 @@
+// Stand-in for PeachPDF (see PeachPDF.cs).
+namespace PeachPDF.PdfSharpCore;
+
+public enum PageOrientation { Portrait, Landscape }
