@@ -50,13 +50,13 @@ public class ReportService : IReportService {
       dict["Title"] = reportDefinition.Title;
 
       IHtmlContent report = Activator.CreateInstanceFrom(
-          System.Reflection.Assembly.GetExecutingAssembly().Location,
+          Assembly.GetExecutingAssembly().Location,
           "Elvavex.Reports.HtmlReport")
         .Unwrap() as IHtmlContent;
 
       report!.Content = html;
 
-      html = await reportManager.RenderReport(dict!, report)
+      html = await reportManager.RenderReport(dict, report)
         .ConfigureAwait(false);
       // The preview is always portrait, whatever orientation the settings hold.
       cfg.PageOrientation = PeachPDF.PdfSharpCore.PageOrientation.Portrait;
